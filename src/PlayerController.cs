@@ -349,7 +349,8 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// The result lies in -1..1 and is near 0 when moving across the slope. On flat ground the
+    /// The result lies in -1..1: negative when moving downhill, positive uphill, as
+    /// HandleBallMovement reads it, and near 0 when moving across the slope. On flat ground the
     /// projection is zero, so it returns 0.
     /// </summary>
     public float GetSlopeDirection()
@@ -366,8 +367,8 @@ public class PlayerController : MonoBehaviour
             // Direction de la pente (descendante vers le bas)
             Vector3 slopeDir = Vector3.ProjectOnPlane(Vector3.down, hit.normal).normalized;
 
-            // Produit scalaire avec la direction du joueur
-            return Vector3.Dot(transform.forward, slopeDir);
+            // Produit scalaire avec la direction du joueur, négatif en descente
+            return -Vector3.Dot(transform.forward, slopeDir);
         }
 
         return 0f;

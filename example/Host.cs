@@ -21,6 +21,8 @@ public static class Host
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         SceneManager.Register("TitleScreen", Scenes.TitleScene);
         SceneManager.Register("LevelSelector", Scenes.SelectorScene);
+        SceneManager.Register("Level1", () => Scenes.LevelScene(1));
+        SceneManager.Register("Level 2", () => Scenes.LevelScene(2));
         SceneManager.LoadScene("TitleScreen");
         Engine.Frame();
     }

@@ -286,4 +286,34 @@ public class LevelTests : Play
         Assert.Equal("TitleScreen", SceneManager.GetActiveScene().name);
         Assert.Equal(1f, Time.timeScale);
     }
+
+    [Fact]
+    public void LevelGeneratorPlacesPropsOnTheGroundInItsAreaReplacesThemAndClears()
+    {
+        Enter("Level1");
+        LevelGenerator generator = Active<LevelGenerator>();
+        string log = Path.Combine(folder, "Player.log");
+        Run("call LevelGenerator.GenerateMap");
+        int placed = generator.transform.childCount;
+        Assert.InRange(placed, 1, generator.objectCount - 1);
+        Transform first = generator.transform.GetChild(0);
+        for (int i = 0; i < placed; i++)
+        {
+            Vector3 prop = generator.transform.GetChild(i).position;
+            Assert.Equal(-20f, prop.y, 3);
+            Assert.InRange(prop.x, -20f, 20f);
+            Assert.InRange(prop.z, 115f, 165f);
+        }
+        // Each point off the track's side has no ground under it and is skipped with a warning.
+        Assert.Equal(generator.objectCount - placed, File.ReadAllText(log).Split("Aucun sol").Length - 1);
+        Run("call LevelGenerator.GenerateMap");
+        Assert.InRange(generator.transform.childCount, 1, generator.objectCount);
+        Assert.True(first == null);
+        Run("call LevelGenerator.ClearMap");
+        Assert.Equal(0, generator.transform.childCount);
+        generator.prefabsToSpawn = new GameObject[0];
+        Run("call LevelGenerator.GenerateMap");
+        Assert.Equal(0, generator.transform.childCount);
+        Assert.Contains("Warning: Veuillez assigner", File.ReadAllText(log));
+    }
 }

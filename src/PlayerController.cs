@@ -143,32 +143,11 @@ public class PlayerController : MonoBehaviour
 
     public void HandleMovement()
     {
-        // Input is in local space, with x strafing and y moving forward. The Move driven by this
-        // input runs in both modes, separately from the speed-driven Move at the end.
-        Vector3 direction = new Vector3(moveInput.x, 0f, moveInput.y);
+        // Input is in local space, with x turning and y moving forward. HandleGravity has already
+        // set verticalVelocity, and the single Move at the end is driven by currentSpeed in both
+        // modes.
         float forwardInput = moveInput.y;
         rotationInput = moveInput.x;
-
-        // Vérifier si le joueur est au sol
-        if (controller.isGrounded && verticalVelocity < 0)
-        {
-            // Collage au sol Anti-décollage
-            verticalVelocity = -2f;
-        }
-
-        // Appliquer la gravité si en l'air
-        verticalVelocity += gravity * Time.deltaTime;
-
-        // Calculer le mouvement horizontal en direction du personnage
-        Vector3 worldMove = transform.TransformDirection(direction);
-        Vector3 horizontalMove = worldMove * walkSpeed;
-        Debug.Log($"Deplacement (local) : {worldMove}");
-
-        // Combiner horizontal + vertical
-        horizontalMove.y = verticalVelocity;
-
-        // Appliquer le mouvement
-        controller.Move(horizontalMove * Time.deltaTime);
 
         // Walk is driven only in character mode, so ball mode leaves it as it was last set.
         if (!isBall && characterAnimator != null)

@@ -27,7 +27,8 @@ public class LevelTests : Play
         Enter("Level1");
         Run("Move 0 1", "wait 0.5");
         Assert.Equal(4f, Speed);
-        Assert.True(Player.transform.position.z > 3f);
+        // 31 frames at 4 per second.
+        Assert.InRange(Player.transform.position.z, 2f, 2.2f);
         Assert.True(Player.characterAnimator.GetBool("Walk"));
         Run("Move 1 1", "wait 0.5");
         Assert.True(Player.transform.forward.x > 0.3f);
@@ -145,12 +146,16 @@ public class LevelTests : Play
         Run("Move 0 1", "Sprint 1");
         WaitUntil(() => Player.transform.position.z > 108f);
         float highest = -20f;
-        for (int frame = 0; frame < 60; frame++)
+        int airborne = 0;
+        for (int frame = 0; frame < 90; frame++)
         {
             Run("wait 0.0167");
             highest = Math.Max(highest, Player.transform.position.y);
+            airborne += Player.controller.isGrounded ? 0 : 1;
         }
-        Assert.True(highest > -18f);
+        // A force of 10 against a gravity of 20: 2.5 up, about a second in the air.
+        Assert.InRange(highest, -17.7f, -17.3f);
+        Assert.InRange(airborne, 54, 61);
         Assert.Equal(-20f, Player.transform.position.y, 2);
         Assert.True(Player.controller.isGrounded);
     }
@@ -220,7 +225,11 @@ public class LevelTests : Play
 
     static void Finish()
     {
-        Run("Move 0 1", "Sprint 1");
+        for (int qte = 0; qte < 2; qte++)
+        {
+            RollToBalance(28f);
+            Run("QTE 1", "QTE 0");
+        }
         WaitUntil(() => Shown("WinCanva"));
         Assert.Equal(0f, Time.timeScale);
     }

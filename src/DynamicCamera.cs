@@ -38,6 +38,7 @@ public class DynamicCamera : MonoBehaviour
     private Camera cam;
     private bool isQTEActive = false;
     private float currentDistance;
+    private float currentTiltZ;
 
     private void Start()
     {
@@ -88,11 +89,11 @@ public class DynamicCamera : MonoBehaviour
         transform.LookAt(target.position + Vector3.up * (heightOffset / 2f));
 
         // 4. Linéaire speed lines
-        if (speedLineParticle != null)
+        if (speedLineParticle != null && !isQTEActive)
         {
             var emission = speedLineParticle.emission;
-            // Emission scales from 0 to 100 with speedRatio. HandleNormalFOV runs after this in
-            // the same LateUpdate and reads this value when no QTE is active.
+            // Emission scales from 0 to 100 with speedRatio, except while a QTE routine drives it.
+            // HandleNormalFOV runs after this in the same LateUpdate and reads this value.
             emission.rateOverTime = new ParticleSystem.MinMaxCurve(Mathf.Lerp(0f, 100f, speedRatio));
             Debug.Log("HandleDistanceAndFollow Particle Emission Rate: " + emission.rateOverTime.constant);
         }
@@ -103,10 +104,9 @@ public class DynamicCamera : MonoBehaviour
         // Calcul de l'inclinaison latérale
         float targetTiltZ = -playerController.rotationInput * maxTiltAngle;
         Vector3 currentRotation = transform.localEulerAngles;
-        // LerpAngle handles the 0/360 wrap, so a target of -8 blends correctly with a current
-        // value near 352.
-        float newTiltZ = Mathf.LerpAngle(currentRotation.z, targetTiltZ, Time.deltaTime * tiltLerpSpeed);
-        transform.localEulerAngles = new Vector3(currentRotation.x, currentRotation.y, newTiltZ);
+        // LookAt has just reset the roll, so the tilt eases from the value kept from the last frame.
+        currentTiltZ = Mathf.LerpAngle(currentTiltZ, targetTiltZ, Time.deltaTime * tiltLerpSpeed);
+        transform.localEulerAngles = new Vector3(currentRotation.x, currentRotation.y, currentTiltZ);
     }
 
     /// <summary>

@@ -110,11 +110,14 @@ public class LevelTests : Play
     {
         Enter("Level1");
         RollToBalance(32f);
-        Run("QTE 1", "QTE 0");
+        Run("Sprint 0", "QTE 1", "QTE 0");
         Assert.Equal(100f, Gauge.maxBalance);
         Assert.InRange(Gauge.currentBalance, 70f, 73f);
         Assert.True(Player.GetComponent<Boost>().speedBoostActive);
         Assert.False(Shown("QTEPrompt"));
+        // On foot the speed lines would be at 20; the QTE routine drives them up.
+        Run("wait 0.3");
+        Assert.True(Active<DynamicCamera>().speedLineParticle.emissionRate > 50f);
 
         Run("call PauseMenu.Leave");
         Enter("Level1");
@@ -186,7 +189,7 @@ public class LevelTests : Play
         Assert.True(view.speedLineParticle.emissionRate > 50f);
         Assert.Equal(1f, Active<DustRun>().dustParticle.emissionRate);
         Run("Move 1 1", "wait 0.3");
-        Assert.InRange(view.transform.localEulerAngles.z, 355f, 359.9f);
+        Assert.InRange(view.transform.localEulerAngles.z, 352.5f, 354.5f);
     }
 
     [Fact]

@@ -44,13 +44,13 @@ public class QTE_actions : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs every frame, so StartQTE restarts the timer on each frame the balance stays between 22
-    /// and 33.
+    /// Runs every frame. A QTE starts when the balance is between 22 and 33 and none is running, so
+    /// its timer runs from that start.
     /// </summary>
     private void HandleQTE()
     {
         // QTE en attente
-        if (GetComponent<Gauge>().currentBalance < 33f && GetComponent<Gauge>().currentBalance > 22f)
+        if (!qteActive && GetComponent<Gauge>().currentBalance < 33f && GetComponent<Gauge>().currentBalance > 22f)
         {
             StartQTE(); // QTE parfait possible uniquement entre 30 et 25
             Debug.Log("QTE parfait en attente !");

@@ -121,10 +121,11 @@ public class LevelTests : Play
 
         Run("call PauseMenu.Leave");
         Enter("Level1");
-        RollToBalance(30f);
-        Run("Sprint 0", "wait 4.5");
+        // The prompt lasts qteDuration from its start, though the balance stays in the window 1.1 s.
+        RollToBalance(33f);
+        Run("wait 4.8");
         Assert.True(Shown("QTEPrompt"));
-        Run("wait 1");
+        Run("wait 0.3");
         Assert.False(Shown("QTEPrompt"));
         Assert.Equal(100f, Gauge.maxBalance);
     }

@@ -25,6 +25,7 @@ public class PauseMenu : MonoBehaviour
         // Clearing first makes the following select fire even if the same object was already
         // selected.
         EventSystem.current.SetSelectedGameObject(null);
+        GeneralPauseMenu.instance.guiSettings.SetActive(false);
         GeneralPauseMenu.instance.guiPauseMenu.SetActive(true);
         EventSystem.current.SetSelectedGameObject(firstCardToSelectPause);
         // Zero timeScale makes Time.deltaTime zero, which freezes the level timer and the eagle.

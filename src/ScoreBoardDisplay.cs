@@ -76,8 +76,8 @@ public class ScoreBoardDisplay : MonoBehaviour
         int minutes = Mathf.FloorToInt(timeInSeconds / 60f);
         int seconds = Mathf.FloorToInt(timeInSeconds % 60f);
         // Third field is hundredths: 75.456 s shows as "01:15.45".
-        int milliseconds = Mathf.FloorToInt((timeInSeconds * 100f) % 100f);
+        int hundredths = Mathf.FloorToInt((timeInSeconds * 100f) % 100f);
 
-        return string.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, milliseconds);
+        return string.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, hundredths);
     }
 }

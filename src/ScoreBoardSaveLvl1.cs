@@ -119,9 +119,9 @@ public class ScoreBoardSaveLvl1: MonoBehaviour
     {
         int minutes = Mathf.FloorToInt(timeInSeconds / 60f);
         int seconds = Mathf.FloorToInt(timeInSeconds % 60f);
-        // Hundredths, not milliseconds: 75.456 s gives "01:15.45".
-        int milliseconds = Mathf.FloorToInt((timeInSeconds * 100f) % 100f);
+        // 75.456 s gives "01:15.45".
+        int hundredths = Mathf.FloorToInt((timeInSeconds * 100f) % 100f);
 
-        return string.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, milliseconds);
+        return string.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, hundredths);
     }
 }
